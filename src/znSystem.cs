@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using VALTERO.BLL;
 using VALTERO.KIT;
-using VALTERO.Model;
 
 namespace VALTERO.PRIVOLIN
 {
