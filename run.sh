@@ -54,7 +54,7 @@ http {
 }
 CONF
 nginx -c $RUN/nginx.conf
-until curl -s -o /dev/null http://127.0.0.1:$PORT/ebook/login.aspx; do sleep 1; done
+until curl -sf -o /dev/null http://127.0.0.1:$PORT/ebook/login.aspx; do sleep 1; done
 
 if [ "$1" = test ]; then
     trap stop EXIT
