@@ -46,9 +46,11 @@ class Jobs(unittest.TestCase):
         self.assertIn("<strong>a&amp;b</strong>", page)
         self.assertIn('target="conframe"', page)
         self.assertIn('<iframe name="conframe"', page)
-        sql("insert into znUser (UserName, UserPwd, Purview) values ('root2', 'x', 0)")
-        for page in ("index.aspx", "probe.aspx"):
-            self.assertEqual(b.get(page), (302, "/ebook/install.aspx"))
+        for admins in ("insert into znUser (UserName, UserPwd, Purview) values ('root2', 'x', 0)",
+                       "update znUser set Purview = 1"):
+            sql(admins)
+            for page in ("index.aspx", "probe.aspx"):
+                self.assertEqual(b.get(page), (302, "/ebook/install.aspx"))
 
     def test_login_check(self):
         for name, pwd in (("", "admin"), ("admin", ""), ("admin", "wrong"), ("admin", "ADMIN")):
