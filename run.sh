@@ -5,7 +5,6 @@ set -e
 cd "$(dirname "$0")"
 ROOT=$PWD RUN=/tmp/security-run PORT=8080 FCGI=9000 DB=cashbook
 [ "$1" = test ] && DB=cashbook_test
-export MONO_IOMAP=all
 
 # 安装本机缺少的软件
 dpkg -s mono-fastcgi-server4 nginx-light mariadb-server >/dev/null 2>&1 ||

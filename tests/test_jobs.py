@@ -72,7 +72,7 @@ class Jobs(unittest.TestCase):
             "(2, 'bill', 'add,edit,del'), (2, 'o''k', 'up 50%'), (1, 'x', 'y')")
         b = Browser("clerk", "pw")
         for label, action, allowed in (("bill", "edit", True), ("bill", "list", False), ("count", "edit", False),
-                                       ("o'k", "50%", True), ("o'k", "5%", False), ("bill", "%", False)):
+                                       ("o'k", "50%", True), ("o'k", "5%", False), ("bill", "%", False), ("x", "y", False)):
             with self.subTest(label=label, action=action):
                 status, body = b.get("probe.aspx?" + urllib.parse.urlencode({"label": label, "action": action}))
                 self.assertEqual(body == "ok", allowed, body)
