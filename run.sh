@@ -7,9 +7,9 @@ ROOT=$PWD RUN=/tmp/security-run PORT=8080 FCGI=9000 DB=cashbook
 [ "$1" = test ] && DB=cashbook_test
 
 # 安装本机缺少的软件
-dpkg -s mono-fastcgi-server4 nginx-light mariadb-server >/dev/null 2>&1 ||
-    { export DEBIAN_FRONTEND=noninteractive; apt-get install -y -q mono-fastcgi-server4 nginx-light mariadb-server ||
-      { apt-get update -q && apt-get install -y -q mono-fastcgi-server4 nginx-light mariadb-server; }; }
+PKGS="mono-fastcgi-server4 nginx-light mariadb-server"
+dpkg -s $PKGS >/dev/null 2>&1 || { export DEBIAN_FRONTEND=noninteractive
+    apt-get install -y -q $PKGS || { apt-get update -q && apt-get install -y -q $PKGS; }; }
 
 stop() {
     [ -f $RUN/nginx.pid ] && kill "$(cat $RUN/nginx.pid)" 2>/dev/null || true
