@@ -68,8 +68,8 @@ namespace VALTERO.PRIVOLIN
             }
 
             VALTERO.Model.znUser model = (VALTERO.Model.znUser)Session["User"];
-            string userName = model.UserName.ToString();
-            string userPwd = model.UserPwd.ToString();
+            string userName = model.UserName;
+            string userPwd = model.UserPwd;
 
             znUser bll = new znUser();
             // The stored name and password are looked up again on every call, so a user who was
@@ -96,7 +96,7 @@ namespace VALTERO.PRIVOLIN
                 DataTable dt;
                 // If isCache is missing or does not parse, it defaults to 0, which means the user
                 // data is read without the cache.
-                if (znConvert.ObjToInt(znConfig.GetConfigInt("isCache"), 0) == 0)	//不使用缓存
+                if (znConfig.GetConfigInt("isCache") == 0)	//不使用缓存
                 {
                     dt = bll.GetUserInfor(model.ID, model.UserName, model.UserPwd);
                 }
@@ -122,9 +122,8 @@ namespace VALTERO.PRIVOLIN
         {
             if (IsUserLogin())
             {
-                // If Purview is missing or does not parse, it defaults to 1, so the permission
-                // check still applies. Only a value of 0 or below skips the check.
-                if (znConvert.ObjToInt(((VALTERO.Model.znUser)Session["User"]).Purview, 1) > 0)
+                // Only a Purview of 0 or below skips the check.
+                if (((VALTERO.Model.znUser)Session["User"]).Purview > 0)
                 {
                     // The filter matches rows for this label whose ActionList contains the action
                     // anywhere. For example, action "edit" matches an ActionList of
