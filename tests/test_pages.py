@@ -1,4 +1,4 @@
-"""The jobs over HTTP, against the program as `./run.sh test` starts it (database cashbook_test)."""
+"""The base pages over HTTP, against the program as `./run.sh test` starts it (database cashbook_test)."""
 import http.cookiejar, subprocess, unittest, urllib.error, urllib.parse, urllib.request
 
 BASE = "http://127.0.0.1:8080/ebook/"
@@ -32,7 +32,7 @@ class Browser:
             return e.code, e.headers.get("Location")
 
 
-class Jobs(unittest.TestCase):
+class Pages(unittest.TestCase):
     def setUp(self):
         sql("delete from znUserLevel; delete from znLog; delete from znUser where ID > 1;"
             "update znUser set UserName = 'admin', UserPwd = 'admin', Purview = 0 where ID = 1")
