@@ -16,7 +16,7 @@ namespace VALTERO.KIT
         /// </summary>
         public static string GetTimeStamp()
         {
-            return ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds).ToString();
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
         }
 
         /// <summary>
